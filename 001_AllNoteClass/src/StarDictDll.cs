@@ -177,7 +177,7 @@ namespace AllNoteClass
                 string word = Encoding.UTF8.GetString(sort);
                 // string.Compare is culture-aware, so this binary search is correct only where
                 // that ordering agrees with the order of the .idx file.
-                int num = string.Compare(word, inputword);
+                int num = string.Compare(inputword, word);
                 if (0 == num)
                 {
                     //move右移1字节

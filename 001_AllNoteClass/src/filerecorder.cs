@@ -1,4 +1,3 @@
-using AllNoteRecite;
 using System;
 using System.Collections;
 using System.IO;
@@ -27,7 +26,7 @@ namespace AllNoteClass
                 string fileinfopath = (string)this.filepathlist[(int)this.filestudyidxlist[i]];
                 int extindex = fileinfopath.LastIndexOf(".");
                 string extname = fileinfopath.Substring(extindex + 1, fileinfopath.Length - extindex - 1);
-                string relfileinfopath = fileinfopath.Substring(0, extindex + 1) + "info";
+                string relfileinfopath = fileinfopath + ".info";
 
                 string nowinfolist = (string)this.fileinfolist[(int)this.filestudyidxlist[i]];
                 FileStream newinfo = new FileStream(relfileinfopath, FileMode.OpenOrCreate);
@@ -133,6 +132,7 @@ namespace AllNoteClass
                 StreamReader read = new StreamReader(file.FullName, Encoding.UTF8);
 
                 string filepath = file.DirectoryName + "\\" + file.Name.Substring(0, file.Name.Length - file.Extension.Length);
+                read.ReadLine();
                 string infolist = read.ReadLine();
                 read.Close();
 
