@@ -94,7 +94,7 @@ namespace EditBar
             btn.DisplayStyle = ToolStripItemDisplayStyle.Image;
             this.toolStrip.Items[toolStrip.Items.Count - 1].Tag = this.Index;
             this.toolStrip.Items[toolStrip.Items.Count - 1].BackColor = Color.LightSkyBlue;
-            this.toolStrip.Items[toolStrip.Items.Count - 1].Image = Image.FromFile(Application.StartupPath + "\\pic\\close.png");
+            this.toolStrip.Items[toolStrip.Items.Count - 1].Image = Image.FromFile(Application.StartupPath + "/pic/close.png");
 
             ToolStripItem toolsep = new ToolStripSeparator();
             this.toolStrip.Items.AddRange(new ToolStripItem[] { toolsep });

@@ -16,6 +16,14 @@ namespace speech
         System.Windows.Forms.RichTextBox text;
         bool isrecite = false;
         #endregion
+        /// <summary>
+        /// 挂接朗读结束与逐词事件
+        /// </summary>
+        public speechdevelop()
+        {
+            this.EndStream += this.speech_EndStream;
+            this.Word += this.speech_Word;
+        }
         #region 事件
         void speech_EndStream(int StreamNumber, object StreamPosition)
         {
@@ -137,6 +145,14 @@ namespace speech
         public System.Windows.Forms.WebBrowser text;
         bool isrecite = false;//获取背诵状态
         #endregion
+        /// <summary>
+        /// 挂接朗读结束与逐词事件
+        /// </summary>
+        public htmlspeech()
+        {
+            this.EndStream += this.speech_EndStream;
+            this.Word += this.speech_Word;
+        }
         #region 事件
         void speech_EndStream(int StreamNumber, object StreamPosition)
         {
