@@ -197,7 +197,7 @@ namespace SpeechCtrl
 		[global::System.Diagnostics.DebuggerStepThrough()]
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserControl1));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserControl2));
 			this.ToolStrip1 = new global::System.Windows.Forms.ToolStrip();
 			this.ToolStripButton4 = new global::System.Windows.Forms.ToolStripButton();
 			this.ToolStripButton5 = new global::System.Windows.Forms.ToolStripButton();
