@@ -19,18 +19,9 @@ public class EditBarTests
         return bar;
     }
 
-    /// <summary>
-    /// 像鼠标点击那样由工具栏引发 ItemClicked。
-    /// </summary>
-    public static void Click(ToolStrip strip, ToolStripItem item)
-    {
-        typeof(ToolStrip).GetMethod("OnItemClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(item) });
-    }
-
     static void Click(EditBar.EditBar bar, int index)
     {
-        Click(bar.toolStrip, bar.toolStrip.Items[index]);
+        TestData.Click(bar.toolStrip, bar.toolStrip.Items[index]);
     }
 
     [Fact]

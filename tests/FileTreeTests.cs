@@ -6,31 +6,10 @@ using Xunit;
 
 public class FileTreeTests
 {
-    /// <summary>
-    /// 在测试程序旁建 note 文件夹：book/a.note、book/inner/、top.note。
-    /// </summary>
-    public static string MakeNotes()
-    {
-        string notes = TestData.NewFolder("note");
-        Directory.CreateDirectory(Path.Combine(notes, "book", "inner"));
-        File.WriteAllText(Path.Combine(notes, "book", "a.note"), "<html><body>a</body></html>");
-        File.WriteAllText(Path.Combine(notes, "top.note"), "<html><body>top</body></html>");
-        return notes;
-    }
-
-    /// <summary>
-    /// 像鼠标点击那样由目录树引发 NodeMouseClick。
-    /// </summary>
-    public static void Click(FileTree.FileTree tree, TreeNode node)
-    {
-        typeof(TreeView).GetMethod("OnNodeMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .Invoke(tree.Controls[0], new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-    }
-
     [Fact]
     public void TheTreeShowsBooksAndPagesAndAPageClickSelectsIt()
     {
-        string notes = MakeNotes();
+        string notes = TestData.MakeNotes();
         FileTree.FileTree tree = new FileTree.FileTree();
         TreeNodeCollection nodes = ((TreeView)tree.Controls[0]).Nodes;
         Assert.Equal(new[] { "book", "top.note" }, new[] { nodes[0].Text, nodes[1].Text });
@@ -38,10 +17,10 @@ public class FileTreeTests
 
         List<string> chosen = new List<string>();
         tree.selectPage += delegate { chosen.Add(tree.EditingFullname); };
-        Click(tree, nodes[0]);
+        TestData.Click(tree, nodes[0]);
         Assert.Empty(chosen);
-        Click(tree, nodes[0].Nodes[1]);
-        Click(tree, nodes[0].Nodes[1]);
+        TestData.Click(tree, nodes[0].Nodes[1]);
+        TestData.Click(tree, nodes[0].Nodes[1]);
         string a = Path.Combine(notes, "book", "a.note");
         Assert.Equal(new[] { a, a }, chosen);
     }
@@ -49,14 +28,14 @@ public class FileTreeTests
     [Fact]
     public void AddPageNumbersATakenNameInTheChosenBook()
     {
-        string notes = MakeNotes();
+        string notes = TestData.MakeNotes();
         FileTree.FileTree tree = new FileTree.FileTree();
         bool raised = false;
         tree.selectPage += delegate { raised = true; };
         TreeNodeCollection nodes = ((TreeView)tree.Controls[0]).Nodes;
         tree.AddPage("new");
         Assert.Equal(Path.Combine(notes, "new.note"), tree.EditingFullname);
-        Click(tree, nodes[0].Nodes[1]);
+        TestData.Click(tree, nodes[0].Nodes[1]);
         raised = false;
         tree.AddPage("page");
         Assert.Equal(Path.Combine(notes, "book", "page.note"), tree.EditingFullname);

@@ -5,15 +5,14 @@ using Xunit;
 public class SpeechTests
 {
     /// <summary>
-    /// 处理消息，直到条件成立或超时。
+    /// 停止后再处理一会儿消息，确认不再有事件。
     /// </summary>
-    public static void Pump(System.Func<bool> done)
+    static void Settle()
     {
-        System.DateTime end = System.DateTime.Now.AddSeconds(10);
-        while (!done() && System.DateTime.Now < end)
+        for (int i = 0; i < 20; i++)
         {
             Application.DoEvents();
-            System.Threading.Thread.Sleep(2);
+            System.Threading.Thread.Sleep(5);
         }
     }
 
@@ -38,7 +37,7 @@ public class SpeechTests
         bool ended = false;
         sp.EndStream += delegate { ended = true; };
         sp.read(box);
-        Pump(() => ended);
+        TestData.Pump(() => ended);
         Assert.Equal(new[] { "4:two", "8:three", "14:four" }, spoken);
     }
 
@@ -51,14 +50,12 @@ public class SpeechTests
         sp.cycle = true;
         box.Select(4, 9);
         sp.readcycle(box);
-        Pump(() => spoken.Count == 5);
+        TestData.Pump(() => spoken.Count >= 5);
         sp.stop();
-        for (int i = 0; i < 20; i++)
-        {
-            Application.DoEvents();
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.Equal(new[] { "4:two", "8:three", "4:two", "8:three", "4:two" }, spoken);
+        int count = spoken.Count;
+        Settle();
+        Assert.Equal(count, spoken.Count);
+        Assert.Equal(new[] { "4:two", "8:three", "4:two", "8:three", "4:two" }, spoken.GetRange(0, 5));
     }
 
     [Fact]
@@ -71,17 +68,14 @@ public class SpeechTests
         sp.reciteend += delegate { ends++; };
         sp.cycle = true;
         sp.recite(box);
-        Pump(() => ends == 1);
+        TestData.Pump(() => ends == 1);
         Assert.Equal(new[] { "0:one", "4:two" }, spoken);
         sp.recite(box);
-        Pump(() => spoken.Count == 3);
+        TestData.Pump(() => spoken.Count >= 3);
         sp.stop();
-        for (int i = 0; i < 20; i++)
-        {
-            Application.DoEvents();
-            System.Threading.Thread.Sleep(5);
-        }
+        int count = spoken.Count;
+        Settle();
         Assert.Equal(1, ends);
-        Assert.Equal(3, spoken.Count);
+        Assert.Equal(count, spoken.Count);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 
 /// <summary>
 /// 测试数据：在测试程序旁生成小型 StarDict 词典与笔记目录。
@@ -51,5 +52,48 @@ static class TestData
         }
         Directory.CreateDirectory(path);
         return path;
+    }
+
+    /// <summary>
+    /// 在测试程序旁建 note 文件夹：book/a.note、book/inner/、top.note。
+    /// </summary>
+    public static string MakeNotes()
+    {
+        string notes = TestData.NewFolder("note");
+        Directory.CreateDirectory(Path.Combine(notes, "book", "inner"));
+        File.WriteAllText(Path.Combine(notes, "book", "a.note"), "<html><body>a</body></html>");
+        File.WriteAllText(Path.Combine(notes, "top.note"), "<html><body>top</body></html>");
+        return notes;
+    }
+
+    /// <summary>
+    /// 像鼠标点击那样由工具栏引发 ItemClicked。
+    /// </summary>
+    public static void Click(ToolStrip strip, ToolStripItem item)
+    {
+        typeof(ToolStrip).GetMethod("OnItemClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(item) });
+    }
+
+    /// <summary>
+    /// 像鼠标点击那样由目录树引发 NodeMouseClick。
+    /// </summary>
+    public static void Click(FileTree.FileTree tree, TreeNode node)
+    {
+        typeof(TreeView).GetMethod("OnNodeMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(tree.Controls[0], new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+    }
+
+    /// <summary>
+    /// 处理消息，直到条件成立或超时。
+    /// </summary>
+    public static void Pump(System.Func<bool> done)
+    {
+        System.DateTime end = System.DateTime.Now.AddSeconds(10);
+        while (!done() && System.DateTime.Now < end)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(2);
+        }
     }
 }

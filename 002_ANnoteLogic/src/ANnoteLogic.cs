@@ -314,6 +314,7 @@ namespace ANnoteLogic
                                     this.editPanel.Controls[j].Visible = false;
                                 }
                                 item.Visible = true;
+                                this.htmlEditor = item;
                                 flag = true;
                                 this.fileTree.Enabled = true;
                             }
@@ -556,6 +557,7 @@ namespace ANnoteLogic
                             this.editPanel.Controls[j].Visible = false;
                         }
                         item.Visible = true;
+                        this.htmlEditor = item;
                         flag = true;
                         this.fileTree.Enabled = true;
                     }
@@ -597,6 +599,7 @@ namespace ANnoteLogic
                                 this.editPanel.Controls[j].Visible = false;
                             }
                             item.Visible = true;
+                            this.htmlEditor = item;
                             flag = true;
                             this.fileTree.Enabled = true;
                         }
