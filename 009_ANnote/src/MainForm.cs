@@ -172,13 +172,15 @@ namespace ANnote
         }
 
         /// <summary>
-        /// 按启动参数打开文件或便签
+        /// 按启动参数打开文件或便签；便签窗口只显示便签
         /// </summary>
         private void MainForm_Load(object sender, EventArgs e)
         {
             if (this.args.Length > 0 && this.args[0] == "-note")
             {
                 this.Size = new Size(this.logic.NoteWidth, this.logic.NoteHeight);
+                this.fileTree.Visible = false;
+                this.ANdict.Visible = false;
                 this.logic.NoteForm(this.args.Length > 1 ? this.args[1] : "");
             }
             else if (this.args.Length > 0)
