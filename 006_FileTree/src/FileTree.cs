@@ -103,11 +103,8 @@ namespace FileTree
             }
             File.WriteAllText(filename, "<html><body></body></html>", Encoding.UTF8);
             this.EditingFullname = new FileInfo(filename).FullName;
-            TreeNodeCollection nodes = this.FindNodes(this.treeView.Nodes, new DirectoryInfo(savepath).FullName);
-            if (new DirectoryInfo(savepath).FullName == new DirectoryInfo(this.notepath).FullName)
-            {
-                nodes = this.treeView.Nodes;
-            }
+            string folder = new DirectoryInfo(savepath).FullName;
+            TreeNodeCollection nodes = folder == new DirectoryInfo(this.notepath).FullName ? this.treeView.Nodes : this.FindNodes(this.treeView.Nodes, folder);
             if (nodes != null)
             {
                 nodes.Add(Path.GetFileName(filename)).Tag = this.EditingFullname;
