@@ -47,6 +47,8 @@ public class DictionaryTests
         Assert.Equal("释义:date", d.findword("  date "));
         Assert.Equal("释义:cherry", d.findword("CHERRY"));
         Assert.Equal("找不到这个词", d.findword("kiwi"));
+        Assert.Equal("找不到这个词", d.findword(""));
+        Assert.Equal("找不到这个词", d.findword("   "));
     }
 
     [Fact]

@@ -59,7 +59,7 @@ namespace AllNoteClass
             }
             //打开文件流
             Idx = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            // Both streams stay open for the object's lifetime, and Dispose does not close them.
+            // Both streams stay open for the object's lifetime; Dispose closes them.
             ANidx = new FileStream(ANidxpath, FileMode.Open, FileAccess.Read, FileShare.Read);
             //读取词库单词数量
             ANidx.Seek(0, SeekOrigin.Begin);
@@ -175,9 +175,13 @@ namespace AllNoteClass
                 byte[] sort = new byte[LocationIdx(mid) - pos];
                 Idx.Read(sort, 0, LocationIdx(mid) - pos);
                 string word = Encoding.UTF8.GetString(sort);
-                // string.Compare is culture-aware, so this binary search is correct only where
-                // that ordering agrees with the order of the .idx file.
-                int num = string.Compare(inputword, word);
+                // The .idx file is sorted as StarDict sorts it: case-insensitively first, then by
+                // the exact characters, so the binary search compares in the same order.
+                int num = string.CompareOrdinal(inputword.ToLowerInvariant(), word.ToLowerInvariant());
+                if (0 == num)
+                {
+                    num = string.CompareOrdinal(inputword, word);
+                }
                 if (0 == num)
                 {
                     //move右移1字节
@@ -333,11 +337,12 @@ namespace AllNoteClass
         }
 
         /// <summary>
-        /// 释放资源的接口，当前不执行任何操作。
+        /// 释放资源的接口，关闭两个文件流。
         /// </summary>
         public void Dispose() //终止
         {
-
+            Idx.Close();
+            ANidx.Close();
         }
     }
 }

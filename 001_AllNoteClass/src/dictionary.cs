@@ -78,6 +78,7 @@ namespace AllNoteClass
                 {
                     //终止
                     dict.Dispose();
+                    dict = null;
                 }
                 //判断词典文件是否存在
                 if (File.Exists(idxpath))
@@ -221,12 +222,12 @@ namespace AllNoteClass
                 }
             }
             //去除打头的空格，修正为规范查询首位不含空格
-            while (word.Substring(0, 1) == " ")
+            while (word.Length > 0 && word.Substring(0, 1) == " ")
             {
                 word = word.Substring(1, word.Length - 1);
             }
             //去除末尾的空格，修正为规范查询首位不含空格
-            while (word.Substring(word.Length - 1, 1) == " ")
+            while (word.Length > 0 && word.Substring(word.Length - 1, 1) == " ")
             {
                 word = word.Substring(0, word.Length - 1);
             }

@@ -29,7 +29,7 @@ namespace AllNoteClass
                 string relfileinfopath = fileinfopath + ".info";
 
                 string nowinfolist = (string)this.fileinfolist[(int)this.filestudyidxlist[i]];
-                FileStream newinfo = new FileStream(relfileinfopath, FileMode.OpenOrCreate);
+                FileStream newinfo = new FileStream(relfileinfopath, FileMode.Create);
                 StreamWriter infowrite = new StreamWriter(newinfo, Encoding.UTF8);
                 infowrite.WriteLine(extname);
                 infowrite.WriteLine(nowinfolist);
@@ -147,7 +147,7 @@ namespace AllNoteClass
         public void fileinfoupdate(FileInfo file, string info)
         {
             info = unithandle.infoupdate(info);
-             FileStream newinfo = new FileStream(file.DirectoryName + "\\" + file.Name + ".info", FileMode.OpenOrCreate);
+             FileStream newinfo = new FileStream(file.DirectoryName + "\\" + file.Name + ".info", FileMode.Create);
              StreamWriter infowrite = new StreamWriter(newinfo, Encoding.UTF8);
              infowrite.WriteLine(file.Extension.Substring(1, file.Extension.Length - 1));
              infowrite.WriteLine(info);

@@ -68,8 +68,8 @@ namespace AllNoteClass
                 file = getfiles[i];
                 if (file.Extension == ".redict")
                 {
-                    // The name is cut at the first dot, e.g. "a.b.redict" becomes "a".
-                    string fname = file.Name.Remove(file.Name.IndexOf("."), file.Name.Length - file.Name.IndexOf("."));
+                    // The name is cut at the last dot, e.g. "a.b.redict" becomes "a.b".
+                    string fname = file.Name.Remove(file.Name.LastIndexOf("."), file.Name.Length - file.Name.LastIndexOf("."));
                     alredicts.Add(fname);
                 }
             }
