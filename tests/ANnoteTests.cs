@@ -70,6 +70,14 @@ public class ANnoteTests
         Assert.Same(first, form.logic.htmlEditor);
         Assert.Equal(a, form.logic.htmlEditor.openingfilepath);
         Assert.Equal(new[] { true, false }, form.editPanel.Controls.Cast<Control>().Select(c => c.Visible).ToArray());
+
+        TestData.Click(form.editBar.toolStrip, form.editBar.toolStrip.Items[3]);
+        TestData.Click(form.editBar.toolStrip, form.editBar.toolStrip.Items[0]);
+        Delegate loaded = (Delegate)typeof(HtmlEditor.HtmlEditor).GetField("EndLoadpage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(first);
+        Assert.Single(loaded.GetInvocationList());
+        form.logic.AppExit(new FormClosingEventArgs(CloseReason.UserClosing, false));
+        Assert.Same(first, form.logic.htmlEditor);
+        Assert.Equal(0, form.editBar.SelectIndex);
     }
 
     [Fact]
@@ -112,6 +120,12 @@ public class ANnoteTests
         Assert.Empty(Tabs(form));
         Assert.True(first.IsDisposed);
         Assert.Null(form.logic.htmlEditor);
+
+        form.logic.InsertTable(2, 2);
+        form.logic.IsReviewModel = true;
+        TestData.Click(form.fileTree, ((TreeView)form.fileTree.Controls[0]).Nodes[1]);
+        Assert.Equal(new[] { "top.note" }, Tabs(form));
+        Assert.Equal(Path.Combine(notes, "top.note"), form.logic.htmlEditor.openingfilepath);
     }
 
     [Fact]

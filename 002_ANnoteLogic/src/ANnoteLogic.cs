@@ -184,11 +184,15 @@ namespace ANnoteLogic
                 if (result == DialogResult.Yes)
                 {
                     // AllowClose tells the tab bar whether to remove the tab. Save runs first so
-                    // the file is written before its editor is disposed.
-                    this.editBar.AllowClose = true;
+                    // the file is written before its editor is disposed; a save that did not
+                    // happen, such as a cancelled Save As, keeps the tab and the editor.
                     this.Save();
-                    this.webBrowserList.RemoveAt(this.editBar.SelectIndex);
-                    this.htmlEditor.Dispose();
+                    this.editBar.AllowClose = !this.htmlEditor.Changed;
+                    if (this.editBar.AllowClose)
+                    {
+                        this.webBrowserList.RemoveAt(this.editBar.SelectIndex);
+                        this.htmlEditor.Dispose();
+                    }
                 }
                 if (result == DialogResult.No)
                 {
@@ -240,13 +244,16 @@ namespace ANnoteLogic
                 this.htmlEditor.Name = "htmlEditor";
                 this.htmlEditor.Size = new Size(420, 0xec);
                 this.htmlEditor.TabIndex = 0;
-                // Handlers are attached each time a tab is selected, so an editor selected
-                // repeatedly accumulates repeated subscriptions.
-                this.htmlEditor.EndLoadpage += new HtmlEditor.dailiEnd(this.htmlEditor_EndLoadpage);
-                this.htmlEditor.OnChange += new HtmlEditor.dailiOnChange(this.htmlEditor_OnChange);
-                this.htmlEditor.UpdateUI += new EventHandler(this.htmlEditor_UpdateUI);
-                this.htmlEditor.Disposed += new EventHandler(this.htmlEditor_Disposed);
-                this.htmlEditor.EndBlankPage += new HtmlEditor.dailiBlank(this.htmlEditor_EndBlankPage);
+                // Handlers are attached only the first time, when the editor is not yet in the
+                // panel, so an editor selected repeatedly runs each handler once.
+                if (!this.editPanel.Controls.Contains(this.htmlEditor))
+                {
+                    this.htmlEditor.EndLoadpage += new HtmlEditor.dailiEnd(this.htmlEditor_EndLoadpage);
+                    this.htmlEditor.OnChange += new HtmlEditor.dailiOnChange(this.htmlEditor_OnChange);
+                    this.htmlEditor.UpdateUI += new EventHandler(this.htmlEditor_UpdateUI);
+                    this.htmlEditor.Disposed += new EventHandler(this.htmlEditor_Disposed);
+                    this.htmlEditor.EndBlankPage += new HtmlEditor.dailiBlank(this.htmlEditor_EndBlankPage);
+                }
                 this.htmlEditor.Visible = true;
                 // Adding an editor that is already in the panel leaves it as a single child.
                 this.editPanel.Controls.Add(this.htmlEditor);
@@ -280,11 +287,12 @@ namespace ANnoteLogic
         }
 
         /// <summary>
-        /// In review mode the tree's page is loaded into the current editor instead of a new tab.
+        /// In review mode the tree's page is loaded into the current editor instead of a new tab;
+        /// with no editor open it opens in a new tab.
         /// </summary>
         private void fileTree_selectPage()
         {
-            if (!this.IsReviewModel)
+            if (!this.IsReviewModel || this.htmlEditor == null)
             {
                 // The tree stays disabled until the page finishes loading; htmlEditor_EndLoadpage
                 // re-enables it. Every branch that loads nothing re-enables it here instead.
@@ -345,7 +353,20 @@ namespace ANnoteLogic
             }
             else
             {
-                // No tab is created here, and the file replaces whatever the current editor holds.
+                // No tab is created here, and the file replaces whatever the current editor holds,
+                // once unsaved edits are saved or given up.
+                if (this.htmlEditor.Changed)
+                {
+                    DialogResult result = MessageBox.Show("文件已被修改，是否保存", "是否保存？", MessageBoxButtons.YesNoCancel);
+                    if (result == DialogResult.Yes)
+                    {
+                        this.Save();
+                    }
+                    if (result == DialogResult.Cancel || (result == DialogResult.Yes && this.htmlEditor.Changed))
+                    {
+                        return;
+                    }
+                }
                 this.htmlEditor.loadpage(this.fileTree.EditingFullname);
                 this.htmlEditor.openingfilepath = this.fileTree.EditingFullname;
                 this.htmlEditor.openingfile = true;
@@ -1015,7 +1036,7 @@ namespace ANnoteLogic
                     // image, then the content.
                     this.htmlEditor.DeleteSelection();
                     //以下代码用于实现双击折叠
-                    string guid = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
+                    string guid = DateTime.Now.ToString("yyyyMMddHHmmssfff");
 
                     int row = 1; int cell = 2;
                     string rowhtml = null;
@@ -1065,7 +1086,10 @@ namespace ANnoteLogic
             {
                 html += "<tr>" + rowhtml + "</tr>";
             }
-            this.htmlEditor.InsertHtml("<table border='1'>" + html + "</table>",false);
+            if (this.htmlEditor != null)
+            {
+                this.htmlEditor.InsertHtml("<table border='1'>" + html + "</table>",false);
+            }
         }
 
         /// <summary>
@@ -1370,10 +1394,14 @@ namespace ANnoteLogic
         /// </summary>
         public void AppExit(FormClosingEventArgs e)
         {
-            // Each editor in turn becomes the current one, so Save and SaveAs act on it.
+            // Each editor in turn becomes the current one with its tab, so Save and SaveAs act on
+            // it; the shown one is current again afterwards, for when closing is cancelled.
+            HtmlEditor current = this.htmlEditor;
+            int selected = this.editBar.SelectIndex;
             for (int i = 0; i < this.webBrowserList.Count; i++)
             {
                 this.htmlEditor = (HtmlEditor)this.webBrowserList[i];
+                this.editBar.SelectIndex = i;
                 // An editor with a path is asked about only when it has unsaved changes.
                 if(htmlEditor.openingfilepath!=null)
                 {
@@ -1400,10 +1428,10 @@ namespace ANnoteLogic
                         }
                     }
                 }
-                else
+                else if (this.htmlEditor.Changed)
                 {
                     // An editor with no path has never been saved, so Save As is the only way to
-                    // write it.
+                    // write a changed one.
                     MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
 
                     DialogResult result = MessageBox.Show("文件" +"'空白文档.note'"+ "已被修改，是否保存", "是否保存？", buttons);
@@ -1422,6 +1450,8 @@ namespace ANnoteLogic
                 }
 
             }
+            this.htmlEditor = current;
+            this.editBar.SelectIndex = selected;
         }
     }
 }
