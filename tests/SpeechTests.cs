@@ -78,4 +78,21 @@ public class SpeechTests
         Assert.Equal(1, ends);
         Assert.Equal(count, spoken.Count);
     }
+
+    [Fact]
+    public void AfterStopTheHtmlVersionReportsNoReciteEnd()
+    {
+        speech.htmlspeech sp = new speech.htmlspeech();
+        int ends = 0;
+        bool ended = false;
+        sp.reciteend += delegate { ends++; };
+        sp.EndStream += delegate { ended = true; };
+        // Mono 的 WebBrowser 没有文档：背诵在选择页面文字时抛出，此时已处于背诵状态。
+        Assert.Throws<System.NullReferenceException>(() => sp.recite(new WebBrowser()));
+        sp.stop();
+        sp.Speak("", SpeechLib.SpeechVoiceSpeakFlags.SVSFlagsAsync);
+        TestData.Pump(() => ended);
+        Assert.True(ended);
+        Assert.Equal(0, ends);
+    }
 }

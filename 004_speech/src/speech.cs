@@ -238,6 +238,7 @@ namespace speech
         public void stop()
         {
             cycle00 = false;
+            isrecite = false;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
         }
         #region***********************HTML方法大全***********************************
