@@ -38,9 +38,11 @@ public class EditBarTests
         Assert.IsType<ToolStripSeparator>(items[5]);
         Assert.Equal(new object[] { 2, 2, Color.LightSkyBlue, SystemColors.Control }, new object[] { items[6].Tag, bar.SelectIndex, items[6].BackColor, items[0].BackColor });
 
+        Click(bar, 5);
+        Assert.Equal("select 1", events[3]);
         Click(bar, 0);
         Assert.Equal(0, bar.SelectIndex);
-        Assert.Equal("select 0", events[3]);
+        Assert.Equal("select 0", events[4]);
         bar.Change();
         bar.Change();
         Assert.Equal("one*", items[0].Text);
@@ -58,17 +60,18 @@ public class EditBarTests
         EditBar.EditBar bar = Bar(events);
         ToolStripItemCollection items = bar.toolStrip.Items;
         Click(bar, 4);
-        Assert.Equal("close 1", events[3]);
+        Assert.Equal(new[] { "close 1", "select 2" }, events.GetRange(3, 2));
+        Assert.Equal(2, bar.SelectIndex);
         Assert.Equal(9, items.Count);
 
         bar.AllowClose = true;
         Click(bar, 4);
-        Assert.Equal(new[] { "close 1", "select 0" }, events.GetRange(4, 2));
+        Assert.Equal(new[] { "close 1", "select 0" }, events.GetRange(5, 2));
         Assert.Equal(new object[] { "one", "three", 1, 1, 1 }, new object[] { items[0].Text, items[3].Text, items[3].Tag, items[4].Tag, items[5].Tag });
         Assert.Equal(Color.LightSkyBlue, items[0].BackColor);
 
         Click(bar, 1);
-        Assert.Equal(new[] { "close 0", "select 0" }, events.GetRange(6, 2));
+        Assert.Equal(new[] { "close 0", "select 0" }, events.GetRange(7, 2));
         Assert.Equal(3, items.Count);
         Assert.Equal("three", items[0].Text);
         Assert.Equal(0, items[0].Tag);

@@ -97,6 +97,7 @@ namespace EditBar
             this.toolStrip.Items[toolStrip.Items.Count - 1].Image = Image.FromFile(Application.StartupPath + "/pic/close.png");
 
             ToolStripItem toolsep = new ToolStripSeparator();
+            toolsep.Tag = this.Index;
             this.toolStrip.Items.AddRange(new ToolStripItem[] { toolsep });
             toolsep.Size = new System.Drawing.Size(6, 25);
             this.SelectIndex = this.Index;
@@ -110,9 +111,11 @@ namespace EditBar
             // apart from a label click.
             if (e.ClickedItem.DisplayStyle == ToolStripItemDisplayStyle.Image)
             {
+                int selected = this.SelectIndex;
                 this.SelectIndex = (int)e.ClickedItem.Tag;
                 // SelectIndex is set first so the handler knows which tab is closing. The handler
-                // decides by setting AllowClose before it returns.
+                // decides by setting AllowClose before it returns; if it declines, the tab that
+                // was selected is selected again.
                 this.EditClose();
                 if (this.AllowClose)
                 {
@@ -151,7 +154,11 @@ namespace EditBar
                         }
                     }
                 }
-
+                else
+                {
+                    this.SelectIndex = selected;
+                    EditSelect();
+                }
             }
             else
             {
