@@ -44,7 +44,6 @@ namespace AllNoteClass
         public string GetConfig(string target)
         {
             StreamReader l_str = new StreamReader(Path, Encoding.Default);
-            ArrayList l_AL = new ArrayList();
             while (!l_str.EndOfStream)//读取文件所有数据
             {
                 string l_word = l_str.ReadLine();
@@ -53,7 +52,7 @@ namespace AllNoteClass
                     l_str.Close();
                     // The first matching line wins. Target "w" on "w=5" skips 2 characters and
                     // returns "5".
-                    return l_word.Substring(target.Length + 1, l_word.Length - target.Length-1);;
+                    return l_word.Substring(target.Length + 1, l_word.Length - target.Length-1);
                 }
             }
             l_str.Close();
@@ -63,7 +62,6 @@ namespace AllNoteClass
         public bool GetIsConfig(string target)
         {
             StreamReader l_str = new StreamReader(Path, Encoding.Default);
-            ArrayList l_AL = new ArrayList();
             while (!l_str.EndOfStream)//读取文件所有数据
             {
                 string l_word = l_str.ReadLine();

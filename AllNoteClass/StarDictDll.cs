@@ -112,10 +112,9 @@ namespace AllNoteClass
         {
             FileStream stream = new FileStream(path, FileMode.Create);
             int intc = poslist.Count;
-            byte[] intn = new byte[4];
             // Layout: a 4-byte count, zero padding up to byte 200, then one 4-byte NUL position
             // per entry.
-            intn = BitConverter.GetBytes(intc);//前4字节写入词库大小               
+            byte[] intn = BitConverter.GetBytes(intc);//前4字节写入词库大小               
             stream.Write(intn, 0, 4);
             byte b = 0;//前200位置用于记录词库索引的分界
             for (int i = 0; i < 196; i++)
@@ -124,11 +123,8 @@ namespace AllNoteClass
             }
             for (int i = 0; i < intc; i++)
             {
-                byte[] byte1 = new byte[4];
-                byte[] byte2 = new byte[4];
-                int pos1 = (int)poslist[i];
-                byte2 = BitConverter.GetBytes(pos1);
-                stream.Write(byte2, 0, 4);
+                byte[] bytepos = BitConverter.GetBytes((int)poslist[i]);
+                stream.Write(bytepos, 0, 4);
             }
             wordlist.Clear();
             poslist.Clear();

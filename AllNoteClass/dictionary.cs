@@ -152,7 +152,7 @@ namespace AllNoteClass
             wordhistoryindex--;
             if (wordhistoryindex == -1)
             {
-                wordhistoryindex = 9;
+                wordhistoryindex = wordhistory.Length - 1;
             }
             if (wordhistory[wordhistoryindex] != null)
             {
@@ -162,7 +162,7 @@ namespace AllNoteClass
             {
                 //没有上一个了就恢复
                 wordhistoryindex++;
-                if (wordhistoryindex == 10)
+                if (wordhistoryindex == wordhistory.Length)
                 {
                     wordhistoryindex = 0;
                 }
@@ -178,7 +178,7 @@ namespace AllNoteClass
             // Steps forward through the ring, going from 9 to 0; an empty slot undoes the move in
             // the same way.
             wordhistoryindex++;
-            if (wordhistoryindex == 10)
+            if (wordhistoryindex == wordhistory.Length)
             {
                 wordhistoryindex = 0;
             }
@@ -192,7 +192,7 @@ namespace AllNoteClass
                 wordhistoryindex--;
                 if (wordhistoryindex == -1)
                 {
-                    wordhistoryindex = 9;
+                    wordhistoryindex = wordhistory.Length - 1;
                 }
                 return null;
             }
@@ -240,7 +240,7 @@ namespace AllNoteClass
             definition = dict.GetExplain(word, idxpath, dictpath);
             //获取联想词汇到词汇联想列表
             //取出当前词之后的60个单词，以充当词汇联想
-            for (i = 0; i < 60; i++)
+            for (i = 0; i < searchlist.Length; i++)
             {
                 // Each call moves CurrentIndex on by one, so the suggestions follow the last
                 // matched entry and wrap round at the end of the index.
@@ -255,14 +255,14 @@ namespace AllNoteClass
         public void HistoryWord(string word)
         {
             //队列记录思想，浏览十个单词为一周期
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < wordhistory.Length - 1; i++)
             {
                 // Shifts the queue left, dropping the oldest entry; the newest always sits in slot
                 // 9 and the index is reset to point at it.
                 wordhistory[i] = wordhistory[i + 1];
             }
-            wordhistory[9] = word;
-            wordhistoryindex = 9;
+            wordhistory[wordhistory.Length - 1] = word;
+            wordhistoryindex = wordhistory.Length - 1;
         }
     }
 }

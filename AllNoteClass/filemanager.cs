@@ -30,7 +30,6 @@ namespace AllNoteClass
                 // One list per folder, in the same order as directorys, so dires[i] holds the
                 // .info files of directorys[i].
                 ArrayList fi = new ArrayList();
-                fi.Clear();
                 DirectoryInfo dire = (DirectoryInfo)directorys[i];
                 //遍历文件
                 FileInfo[] files = dire.GetFiles();

@@ -183,7 +183,7 @@ namespace AllNoteClass
             //加载学习计划
             LoadMode();
             //返回格式化的信息，List+1+AddDate+AddDate
-            string newinfo = DefaultModeName + "+1+" + Convert.ToString(DateTime.Today).Substring(0, Convert.ToString(DateTime.Today).Length - 8) + "+" + Convert.ToString(modeupdate(DefaultModeName, 0, DateTime.Today)).Substring(0, Convert.ToString(modeupdate(DefaultModeName, 0, DateTime.Today)).Length - 8); ;
+            string newinfo = DefaultModeName + "+1+" + Convert.ToString(DateTime.Today).Substring(0, Convert.ToString(DateTime.Today).Length - 8) + "+" + Convert.ToString(modeupdate(DefaultModeName, 0, DateTime.Today)).Substring(0, Convert.ToString(modeupdate(DefaultModeName, 0, DateTime.Today)).Length - 8);
             // Format is "plan+1+startDate+reviewDate" with today as the start and stage 0's
             // interval as the review, e.g. "艾宾浩斯学习计划+1+<today>+<today+1>" for the first built-in
             // plan. Dropping the last 8 characters removes the time part of the DateTime string,
@@ -254,13 +254,12 @@ namespace AllNoteClass
                     }
                     // A stage past the last interval gets start + 999 days, e.g. stage 6 of a plan
                     // with six intervals.
-                    return date.AddDays(Convert.ToInt16(999));
+                    return date.AddDays(999);
                 }
             }
             //未找到name模式时，使用列表第一个模式
             string strTemp1 = (string)ModeList[0];
             int index1 = strTemp1.IndexOf("+");
-            string modename1 = strTemp1.Substring(0, index1);
             int i1 = -1;
             int index21 = strTemp1.IndexOf("+", index1 + 1);
             while (index21 != -1)
@@ -274,7 +273,7 @@ namespace AllNoteClass
                 index1 = index21;
                 index21 = strTemp1.IndexOf("+", index1 + 1);
             }
-            return date.AddDays(Convert.ToInt16(999));
+            return date.AddDays(999);
         }
 
         /// <summary>
