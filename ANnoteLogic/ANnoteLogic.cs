@@ -1,7 +1,3 @@
-using System;
-using System.Text;
-using System.Collections;
-
 namespace ANnoteLogic
 {
     using System;
@@ -48,7 +44,7 @@ namespace ANnoteLogic
         /// 当前编辑界面
         /// </summary>
         public HtmlEditor htmlEditor;
-        private ArrayList webBrowserList = new ArrayList();
+        private ArrayList editorList = new ArrayList();
         private ANdictControl ANdict;
         private Panel editPanel;
         /// <summary>
@@ -173,13 +169,11 @@ namespace ANnoteLogic
         private void editBar_EditClose()
         {
             // The closing tab's editor is looked up by the tab bar's selected index. This only
-            // works while webBrowserList keeps the same order as the tabs.
-            this.htmlEditor = (HtmlEditor)this.webBrowserList[this.editBar.SelectIndex];
+            // works while editorList keeps the same order as the tabs.
+            this.htmlEditor = (HtmlEditor)this.editorList[this.editBar.SelectIndex];
             if (this.htmlEditor.Changed)
             {
-                MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
-
-                DialogResult result = MessageBox.Show("文件已被修改，是否保存", "是否保存？", buttons);
+                DialogResult result = MessageBox.Show("文件已被修改，是否保存", "是否保存？", MessageBoxButtons.YesNoCancel);
 
                 if (result == DialogResult.Yes)
                 {
@@ -190,14 +184,14 @@ namespace ANnoteLogic
                     this.editBar.AllowClose = !this.htmlEditor.Changed;
                     if (this.editBar.AllowClose)
                     {
-                        this.webBrowserList.RemoveAt(this.editBar.SelectIndex);
+                        this.editorList.RemoveAt(this.editBar.SelectIndex);
                         this.htmlEditor.Dispose();
                     }
                 }
                 if (result == DialogResult.No)
                 {
                     this.editBar.AllowClose = true;
-                    this.webBrowserList.RemoveAt(this.editBar.SelectIndex);
+                    this.editorList.RemoveAt(this.editBar.SelectIndex);
                     this.htmlEditor.Dispose();
                 }
                 if (result == DialogResult.Cancel)
@@ -210,12 +204,12 @@ namespace ANnoteLogic
             else
             {
                 this.editBar.AllowClose = true;
-                this.webBrowserList.RemoveAt(this.editBar.SelectIndex);
+                this.editorList.RemoveAt(this.editBar.SelectIndex);
                 this.htmlEditor.Dispose();
             }
             // Once the last tab is gone, the current editor is cleared. Every null guard below
             // then turns commands into no-ops instead of touching a disposed control.
-            if (this.webBrowserList.Count==0)
+            if (this.editorList.Count==0)
             {
                 this.htmlEditor = null;
             }
@@ -233,16 +227,16 @@ namespace ANnoteLogic
             }
             // With no open tabs there is nothing to select, and this.htmlEditor keeps its previous
             // value.
-            if (this.webBrowserList.Count != 0)
+            if (this.editorList.Count != 0)
             {
-                this.htmlEditor = (HtmlEditor)this.webBrowserList[this.editBar.SelectIndex];
+                this.htmlEditor = (HtmlEditor)this.editorList[this.editBar.SelectIndex];
                 this.htmlEditor.BackColor = Color.White;
                 this.htmlEditor.ContextMenuStrip = this.mainMenuStrip;
                 this.htmlEditor.Dock = DockStyle.Fill;
                 this.htmlEditor.IsContextMenuEnabled = false;
-                this.htmlEditor.Location = new Point(0, 0x80);
+                this.htmlEditor.Location = new Point(0, 128);
                 this.htmlEditor.Name = "htmlEditor";
-                this.htmlEditor.Size = new Size(420, 0xec);
+                this.htmlEditor.Size = new Size(420, 236);
                 this.htmlEditor.TabIndex = 0;
                 // Handlers are attached only the first time, when the editor is not yet in the
                 // panel, so an editor selected repeatedly runs each handler once.
@@ -275,11 +269,11 @@ namespace ANnoteLogic
         {
             if (PassWord == "YOUR_COMPONENT_PASSWORD")
             {
-                // The item must be in webBrowserList before editBar.Add. The selection handler
+                // The item must be in editorList before editBar.Add. The selection handler
                 // indexes this list by the tab index, and the next line uses this.htmlEditor as
                 // the new editor.
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 this.editBar.Add("空白文档");
                 this.htmlEditor.BlankPage();
             }
@@ -303,9 +297,9 @@ namespace ANnoteLogic
                     if (fi.Extension == ".note")
                     {
                         bool flag = false;
-                        for (int i = 0; i < this.webBrowserList.Count; i++)
+                        for (int i = 0; i < this.editorList.Count; i++)
                         {
-                            HtmlEditor item = (HtmlEditor)this.webBrowserList[i];
+                            HtmlEditor item = (HtmlEditor)this.editorList[i];
                             // Paths are compared as plain strings, so differing case or a
                             // different spelling of the same file opens a second tab.
                             if (this.fileTree.EditingFullname == item.openingfilepath)
@@ -331,10 +325,9 @@ namespace ANnoteLogic
                         {
                             // Same order as NewBlank: add to the list, then add the tab, then load
                             // into this.htmlEditor.
-                            HtmlEditor editor2 = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                            this.webBrowserList.Add(editor2);
-                            FileInfo info2 = new FileInfo(this.fileTree.EditingFullname);
-                            this.editBar.Add(info2.Name);
+                            HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
+                            this.editorList.Add(item);
+                            this.editBar.Add(fi.Name);
                             this.htmlEditor.loadpage(this.fileTree.EditingFullname);
                             this.htmlEditor.openingfilepath = this.fileTree.EditingFullname;
                             this.htmlEditor.openingfile = true;
@@ -455,7 +448,7 @@ namespace ANnoteLogic
                 stream.Close();
 
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 FileInfo fi = new FileInfo(notefilepath + "便签" + filename +i.ToString()+".note");
                 this.editBar.Add(fi.Name);
                 this.htmlEditor.loadpage(notefilepath + "便签" + filename + i.ToString() + ".note");
@@ -479,7 +472,7 @@ namespace ANnoteLogic
                     "-" + DateTime.Now.Day.ToString();
                 this.fileTree.AddPage(bookname);
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 FileInfo fi = new FileInfo(this.fileTree.EditingFullname);
                 this.editBar.Add(fi.Name);
                 this.htmlEditor.loadpage(this.fileTree.EditingFullname);
@@ -502,7 +495,7 @@ namespace ANnoteLogic
                 // Same as NewPage(), except the page is created under savepath.
                 this.fileTree.AddPage(bookname, savepath);
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 FileInfo fi = new FileInfo(this.fileTree.EditingFullname);
                 this.editBar.Add(fi.Name);
                 this.htmlEditor.loadpage(this.fileTree.EditingFullname);
@@ -521,7 +514,7 @@ namespace ANnoteLogic
             if (filepath != "")
             {
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 FileInfo fi = new FileInfo(filepath);
                 this.editBar.Add(fi.Name);
                 this.htmlEditor.loadpage(filepath);
@@ -540,7 +533,7 @@ namespace ANnoteLogic
             if (filepath != "")
             {
                 HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                this.webBrowserList.Add(item);
+                this.editorList.Add(item);
                 FileInfo fi = new FileInfo(filepath);
                 this.editBar.Add(fi.Name);
                 this.htmlEditor.loadpage(filepath);
@@ -564,9 +557,9 @@ namespace ANnoteLogic
                 bool flag = false;
                 // An already open file is brought to the front instead of being loaded a second
                 // time.
-                for (int i = 0; i < this.webBrowserList.Count; i++)
+                for (int i = 0; i < this.editorList.Count; i++)
                 {
-                    HtmlEditor item = (HtmlEditor)this.webBrowserList[i];
+                    HtmlEditor item = (HtmlEditor)this.editorList[i];
                     if (filepath == item.openingfilepath)
                     {
                         this.editBar.ClearBackcolor();
@@ -586,7 +579,7 @@ namespace ANnoteLogic
                 if (!flag)
                 {
                     HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                    this.webBrowserList.Add(item);
+                    this.editorList.Add(item);
                     FileInfo fi = new FileInfo(filepath);
                     this.editBar.Add(fi.Name);
                     this.htmlEditor.loadpage(filepath);
@@ -606,9 +599,9 @@ namespace ANnoteLogic
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     bool flag = false;
-                    for (int i = 0; i < this.webBrowserList.Count; i++)
+                    for (int i = 0; i < this.editorList.Count; i++)
                     {
-                        HtmlEditor item = (HtmlEditor)this.webBrowserList[i];
+                        HtmlEditor item = (HtmlEditor)this.editorList[i];
                         if (this.openFileDialog.FileName == item.openingfilepath)
                         {
                             this.editBar.ClearBackcolor();
@@ -628,7 +621,7 @@ namespace ANnoteLogic
                     if (!flag)
                     {
                         HtmlEditor item = new HtmlEditor("YOUR_COMPONENT_PASSWORD");
-                        this.webBrowserList.Add(item);
+                        this.editorList.Add(item);
                         FileInfo fi = new FileInfo(openFileDialog.FileName);
                         this.editBar.Add(fi.Name);
                         this.htmlEditor.loadpage(openFileDialog.FileName);
@@ -670,11 +663,9 @@ namespace ANnoteLogic
                     }
                     else//文件存到丢失了，比如移动文件夹之后的文件丢失.或者删除文件之后的文件丢失
                     {
-                        MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-
                         // The file has vanished since it was opened, for example after being moved
                         // or deleted. OK offers a new location; Cancel leaves the document dirty.
-                        DialogResult result = MessageBox.Show("编辑中文件丢失,是否另存为?", "文件丢失!", buttons);
+                        DialogResult result = MessageBox.Show("编辑中文件丢失,是否另存为?", "文件丢失!", MessageBoxButtons.OKCancel);
 
                         if (result == DialogResult.OK)
                         {
@@ -862,7 +853,7 @@ namespace ANnoteLogic
                 {
                     // Convert.ToInt16 rounds half to even, so 10.5 pt becomes 10 and 11.5 pt
                     // becomes 12.
-                    this.htmlEditor.SelectionFontSize = (int)Convert.ToInt16(this.fontDialog.Font.Size);
+                    this.htmlEditor.SelectionFontSize = Convert.ToInt16(this.fontDialog.Font.Size);
                     this.htmlEditor.SelectionFontName = this.fontDialog.Font.Name;
                     if (this.fontDialog.Font.Bold)
                     {
@@ -986,7 +977,7 @@ namespace ANnoteLogic
             for (int i = 0; i < count; i++)
             {
                 HtmlElement elem = this.htmlEditor._webBrowser.Document.All.GetElementsByName("fold")[i];
-                elem.DoubleClick += new HtmlElementEventHandler(this.elem_click);
+                elem.DoubleClick += new HtmlElementEventHandler(this.fold_DoubleClick);
                 if (elem.GetAttribute("visible") == "hide")
                 {
                     // zoom:0.01 shrinks the cell to almost nothing; this is how a section is
@@ -1005,7 +996,7 @@ namespace ANnoteLogic
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void elem_click(object sender, HtmlElementEventArgs e)
+        private void fold_DoubleClick(object sender, HtmlElementEventArgs e)
         {
             HtmlElement fold = (HtmlElement)sender;
             if (fold.GetAttribute("visible") == "hide")
@@ -1036,7 +1027,7 @@ namespace ANnoteLogic
                     // image, then the content.
                     this.htmlEditor.DeleteSelection();
                     //以下代码用于实现双击折叠
-                    string guid = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+                    string foldid = DateTime.Now.ToString("yyyyMMddHHmmssfff");
 
                     int row = 1; int cell = 2;
                     string rowhtml = null;
@@ -1045,11 +1036,11 @@ namespace ANnoteLogic
                     {
                         if (i == 1)
                         {
-                            rowhtml += "<td><IMG alt='' hspace=0 src='" + Application.StartupPath + @"\pic\mark\fold.png' visible=show name=fold id=click" + guid + " tag=" + guid + " align=baseline border=0></td>";
+                            rowhtml += "<td><IMG alt='' hspace=0 src='" + Application.StartupPath + @"\pic\mark\fold.png' visible=show name=fold id=click" + foldid + " tag=" + foldid + " align=baseline border=0></td>";
                         }
                         else
                         {
-                            rowhtml += "<td id=" + guid + ">" + SelectionHtml + "</td>";
+                            rowhtml += "<td id=" + foldid + ">" + SelectionHtml + "</td>";
                         }
 
                     }
@@ -1060,7 +1051,7 @@ namespace ANnoteLogic
                     this.htmlEditor.InsertHtml("<table border='1' >" + html + "</table>",false);
                     // Inserted HTML carries no handler, so the new marker is wired up here by its
                     // id.
-                    this.htmlEditor._webBrowser.Document.GetElementById(("click" + guid)).DoubleClick += new HtmlElementEventHandler(this.elem_click);
+                    this.htmlEditor._webBrowser.Document.GetElementById("click" + foldid).DoubleClick += new HtmlElementEventHandler(this.fold_DoubleClick);
                 }
                 else
                 {
@@ -1398,9 +1389,9 @@ namespace ANnoteLogic
             // it; the shown one is current again afterwards, for when closing is cancelled.
             HtmlEditor current = this.htmlEditor;
             int selected = this.editBar.SelectIndex;
-            for (int i = 0; i < this.webBrowserList.Count; i++)
+            for (int i = 0; i < this.editorList.Count; i++)
             {
-                this.htmlEditor = (HtmlEditor)this.webBrowserList[i];
+                this.htmlEditor = (HtmlEditor)this.editorList[i];
                 this.editBar.SelectIndex = i;
                 // An editor with a path is asked about only when it has unsaved changes.
                 if(htmlEditor.openingfilepath!=null)
@@ -1409,9 +1400,7 @@ namespace ANnoteLogic
                     string filename=fi.Name;
                     if (this.htmlEditor.Changed)
                     {
-                        MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
-
-                        DialogResult result = MessageBox.Show("文件" + filename + "已被修改，是否保存", "是否保存？", buttons);
+                        DialogResult result = MessageBox.Show("文件" + filename + "已被修改，是否保存", "是否保存？", MessageBoxButtons.YesNoCancel);
 
                         if (result == DialogResult.Yes)
                         {
@@ -1432,9 +1421,7 @@ namespace ANnoteLogic
                 {
                     // An editor with no path has never been saved, so Save As is the only way to
                     // write a changed one.
-                    MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
-
-                    DialogResult result = MessageBox.Show("文件" +"'空白文档.note'"+ "已被修改，是否保存", "是否保存？", buttons);
+                    DialogResult result = MessageBox.Show("文件" +"'空白文档.note'"+ "已被修改，是否保存", "是否保存？", MessageBoxButtons.YesNoCancel);
 
                     if (result == DialogResult.Yes)
                     {
