@@ -4,7 +4,7 @@ namespace SpeechCtrl
 	{
 		public global::speech.htmlspeech sp;
 
-		private global::HtmlEditor.HtmlEditor text;
+		private global::HtmlEditor.HtmlEditor editor;
 
 		/// <summary>
 		/// Reset to false on every start, select-read and stop click.
@@ -28,10 +28,10 @@ namespace SpeechCtrl
 				base.Dispose(disposing);
 			}
 		}
-		public UserControl2(global::HtmlEditor.HtmlEditor log)
+		public UserControl2(global::HtmlEditor.HtmlEditor editor)
 		{
 			InitializeComponent();
-			text = log;
+			this.editor = editor;
 		}
 		/// <summary>
 		/// sp is created on first use and kept. Calling stop before read cuts off any running
@@ -43,20 +43,20 @@ namespace SpeechCtrl
 			{
 				sp = new global::speech.htmlspeech();
 				// With a null editor, the click only creates sp and reads nothing.
-				if (text != null)
+				if (editor != null)
 				{
 					IsRealEnd = false;
 					sp.stop();
-					sp.read(text._webBrowser);
+					sp.read(editor._webBrowser);
 				}
 			}
 			else
 			{
-				if (text != null)
+				if (editor != null)
 				{
 					IsRealEnd = false;
 					sp.stop();
-					sp.read(text._webBrowser);
+					sp.read(editor._webBrowser);
 				}
 			}
 		}
@@ -76,20 +76,20 @@ namespace SpeechCtrl
 			if (sp == null)
 			{
 				sp = new global::speech.htmlspeech();
-				if (text != null)
+				if (editor != null)
 				{
 					IsRealEnd = false;
 					sp.stop();
-					sp.readcycle(text._webBrowser);
+					sp.readcycle(editor._webBrowser);
 				}
 			}
 			else
 			{
-				if (text != null)
+				if (editor != null)
 				{
 					IsRealEnd = false;
 					sp.stop();
-					sp.readcycle(text._webBrowser);
+					sp.readcycle(editor._webBrowser);
 				}
 			}
 		}

@@ -12,7 +12,7 @@ namespace speech
         public delegate void daili();
         public event daili reciteend;
         public bool cycle = false;//是否连播
-        bool cycle00 = false;//状态
+        bool isreading = false;//状态
         System.Windows.Forms.RichTextBox text;
         bool isrecite = false;
         #endregion
@@ -28,8 +28,8 @@ namespace speech
         void speech_EndStream(int StreamNumber, object StreamPosition)
         {
             // Looping needs the public cycle flag and an active read, and never happens while
-            // reciting. stop clears cycle00 to end it.
-            if (cycle && cycle00 && !isrecite)
+            // reciting. stop clears isreading to end it.
+            if (cycle && isreading && !isrecite)
             {
                 // Word highlighting has moved the selection, so the saved range is selected again
                 // before the same text is queued once more.
@@ -66,7 +66,7 @@ namespace speech
         public void read(System.Windows.Forms.RichTextBox gztext)
         {
             isrecite = false;
-            cycle00 = true;
+            isreading = true;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
             // Extends the selection from the cursor to the end of the text. With length 100 and
@@ -87,7 +87,7 @@ namespace speech
         /// </summary>
         public void readcycle(System.Windows.Forms.RichTextBox gztext)
         {
-            cycle00 = true;
+            isreading = true;
             isrecite = false;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
@@ -106,7 +106,7 @@ namespace speech
         /// <param name="gztext">被读内容</param>
         public void recite(System.Windows.Forms.RichTextBox gztext)
         {
-            cycle00 = true;
+            isreading = true;
             isrecite = true;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
@@ -123,7 +123,7 @@ namespace speech
         {
             // The flags are cleared before the purge, so an end-of-stream arriving after it cannot
             // restart the loop or report a recite end.
-            cycle00 = false;
+            isreading = false;
             isrecite = false;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
         }
@@ -141,7 +141,7 @@ namespace speech
         public delegate void daili();
         public event daili reciteend;
         public bool cycle = false;//是否连播
-        bool cycle00 = false;//状态
+        bool isreading = false;//状态
         public System.Windows.Forms.WebBrowser text;
         bool isrecite = false;//获取背诵状态
         #endregion
@@ -156,7 +156,7 @@ namespace speech
         #region 事件
         void speech_EndStream(int StreamNumber, object StreamPosition)
         {
-            if (cycle && cycle00 && !isrecite)
+            if (cycle && isreading && !isrecite)
             {
                 base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
                 htmlSelect(positionstart, positionlength);
@@ -190,7 +190,7 @@ namespace speech
         public void read(System.Windows.Forms.WebBrowser gztext)
         {
             isrecite = false;
-            cycle00 = true;
+            isreading = true;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);//停止
             htmlSelect(htmlSelectionStart, htmlTextLength - htmlSelectionStart);
@@ -206,7 +206,7 @@ namespace speech
         /// </summary>
         public void readcycle(System.Windows.Forms.WebBrowser gztext)
         {
-            cycle00 = true;
+            isreading = true;
             isrecite = false;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
@@ -223,7 +223,7 @@ namespace speech
         /// <param name="gztext">被读内容</param>
         public void recite(System.Windows.Forms.WebBrowser gztext)
         {
-            cycle00 = true;
+            isreading = true;
             isrecite = true;
             text = gztext;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
@@ -237,7 +237,7 @@ namespace speech
         }
         public void stop()
         {
-            cycle00 = false;
+            isreading = false;
             isrecite = false;
             base.Speak(null, SpeechLib.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak);
         }
@@ -292,26 +292,26 @@ namespace speech
         /// <summary>
         /// 在文档中查找给定字符串的出现位置，搜索将从当前选择点立即开始
         /// </summary>
-        /// <param name="text0">要搜索的字符串值</param>
+        /// <param name="searchtext">要搜索的字符串值</param>
         /// <returns>如果指定字符串出现在文档中，则为 true；否则为 false</returns>
-        public bool htmlFindString(string text0)
+        public bool htmlFindString(string searchtext)
         {
-            return htmlFindString(text0, true, false);
+            return htmlFindString(searchtext, true, false);
         }
         /// <summary>
         /// 在文档中查找给定字符串的出现位置，搜索将从当前选择点立即开始
         /// </summary>
-        /// <param name="text0">要搜索的字符串值</param>
+        /// <param name="searchtext">要搜索的字符串值</param>
         /// <param name="caseInsensitive">指定区分大小写的搜索，可选。如果为真，则为不区分大小写的搜索。如果为 false，则为区分大小写的搜索。</param>
         /// <param name="wholeWords">指定匹配整个单词的搜索，可选。如果为 true，则只有整个单词可以匹配搜索字符串；否则为 false。</param>
         /// <returns>如果指定字符串出现在文档中，则为 true；否则为 false</returns>
-        public bool htmlFindString(string text0, bool caseInsensitive, bool wholeWords)
+        public bool htmlFindString(string searchtext, bool caseInsensitive, bool wholeWords)
         {
             int c = 0;
             // The flags are combined bitwise. With both options true, c is 6.
             if (caseInsensitive != false) c |= 4;
             if (wholeWords != false) c |= 2;
-            return (bool)text.Document.InvokeScript("findString", new object[] { text0, c });
+            return (bool)text.Document.InvokeScript("findString", new object[] { searchtext, c });
         }
         #endregion
     }
